@@ -51,7 +51,7 @@ namespace RentaZo.SharedData
 
         #endregion
 
-        #region capitons
+        #region captions
         /// <summary>
         /// Captions are fetched once per process and cached in static fields, so a culture change
         /// after first use is not reflected. Two threads may both load on first access; both store
